@@ -7,7 +7,7 @@ using HarmonyLib;
 
 namespace MorePlayersCS
 {
-    [BepInPlugin("examplemodder.crimesim.moreplayers", "More Players", "1.0.0")]
+    [BepInPlugin(Guid, "More Players", "1.0.0")]
     public partial class Plugin : BaseUnityPlugin
     {
         public const string Guid = "examplemodder.crimesim.moreplayers";

@@ -9,7 +9,7 @@ public class PluginTests
 {
     static void Start(string maxPlayers)
     {
-        string cfg = "BepInEx/config/examplemodder.crimesim.moreplayers.cfg";
+        string cfg = "BepInEx/config/" + MorePlayersCS.Plugin.Guid + ".cfg";
         Directory.CreateDirectory("BepInEx/config");
         if (maxPlayers == null) File.Delete(cfg); else File.WriteAllText(cfg, "MaxPlayers = " + maxPlayers);
         Game.Program.LoadPlugin();
